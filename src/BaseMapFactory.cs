@@ -18,10 +18,6 @@ public class BaseMapFactory : MonoBehaviour {
 
 	// mesh data containers
 	static List<Vector3> m_vVerts = new List<Vector3>();
-	/// <summary>
-	/// Static lists are never cleared, so a second CreateMapObject call appends another 128x128 set
-	/// and the index values keep growing.
-	/// </summary>
 	static List<int> m_iTris = new List<int>();
 	static List<Vector2> m_vUVs = new List<Vector2>();
 	static List<Vector3> m_vNorms = new List<Vector3>();
@@ -33,6 +29,7 @@ public class BaseMapFactory : MonoBehaviour {
 	}
 
 	private static void CreateTileData( ) {
+		m_vVerts.Clear(); m_iTris.Clear(); m_vUVs.Clear(); m_vNorms.Clear(); m_cVCol.Clear();
 
 		for ( int z = 0; z < MAP_SIZE; z++) {
 			for ( int x = 0; x < MAP_SIZE; x++) {

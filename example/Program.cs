@@ -1,4 +1,45 @@
-// Plays the Unity player's part.
+// Plays the Unity player's part: sets the scene up, then runs one frame per line of standard input,
+// "MouseX MouseY Horizontal Vertical", and prints the frame time, camera and changed heightmap pixels.
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
 public static class Program {
-	public static void Main() { }
+	static MonoBehaviour[] scripts;
+	static Stopwatch clock;
+
+	public static void Main() {
+		SetUp();
+		string line;
+		while ( ( line = Console.ReadLine()) != null) {
+			Frame( line);
+			Texture2D map = GameObject.Find( "TheMap_0_0").GetComponent<MeshRenderer>().material.GetTexture( "_HeightTex") as Texture2D;
+			int changed = Enumerable.Range( 0, map.width * map.height).Count( i => map.GetPixel( i % map.width, i / map.width).r > 0);
+			Transform cam = GameObject.Find( "Main Camera").transform;
+			Console.WriteLine( GameObject.Find( "FpsText").guiText.text + " " + cam.position + " " + cam.forward + " " + changed);
+		}
+	}
+
+	public static void SetUp() {
+		new GameObject( "FpsText").AddComponent<GUIText>();
+		scripts = new MonoBehaviour[] { new GameObject( "Main Camera").AddComponent<CamScript>(), new GameObject( "Scene").AddComponent<Scene_1_main>() };
+		Call( "Start");
+		clock = Stopwatch.StartNew();
+	}
+
+	public static void Frame( string line) {
+		float[] axes = line.Split( ' ', StringSplitOptions.RemoveEmptyEntries).Select( float.Parse).Concat( new float[4]).ToArray();
+		string[] names = { "Mouse X", "Mouse Y", "Horizontal", "Vertical" };
+		for ( int i = 0; i < 4; i++) Input.axes[names[i]] = axes[i];
+		Time.deltaTime = (float)clock.Elapsed.TotalSeconds;
+		clock.Restart();
+		Call( "Update");
+		MonoBehaviour.coroutines.RemoveAll( routine => !routine.MoveNext());
+	}
+
+	static void Call( string method) {
+		foreach ( MonoBehaviour script in scripts) script.GetType().GetMethod( method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke( script, null);
+	}
 }

@@ -1,5 +1,4 @@
-// Plays the Unity player's part: sets the scene up, then runs one frame per line of standard input,
-// "MouseX MouseY Horizontal Vertical", and prints the frame time, camera and changed heightmap pixels.
+// Plays the Unity player's part: sets the scene up, then runs a frame per line of standard input.
 using System;
 using System.Diagnostics;
 using System.Linq;
@@ -16,8 +15,8 @@ public static class Program {
 		while ( ( line = Console.ReadLine()) != null) {
 			Frame( line);
 			Texture2D map = GameObject.Find( "TheMap_0_0").GetComponent<MeshRenderer>().material.GetTexture( "_HeightTex") as Texture2D;
-			int changed = Enumerable.Range( 0, map.width * map.height).Count( i => map.GetPixel( i % map.width, i / map.width).r > 0);
-			Transform cam = GameObject.Find( "Main Camera").transform;
+			int changed = Enumerable.Range( 0, 128 * 128).Count( i => map.GetPixel( i % 128, i / 128).r > 0);
+			Transform cam = scripts[0].transform;
 			Console.WriteLine( GameObject.Find( "FpsText").guiText.text + " " + cam.position + " " + cam.forward + " " + changed);
 		}
 	}

@@ -14,12 +14,14 @@ public static class Program {
 		string line;
 		while ( ( line = Console.ReadLine()) != null) {
 			Frame( line);
-			Texture2D map = GameObject.Find( "TheMap_0_0").GetComponent<MeshRenderer>().material.GetTexture( "_HeightTex") as Texture2D;
+			Texture2D map = HeightMap();
 			int changed = Enumerable.Range( 0, 128 * 128).Count( i => map.GetPixel( i % 128, i / 128).r > 0);
 			Transform cam = scripts[0].transform;
 			Console.WriteLine( GameObject.Find( "FpsText").guiText.text + " " + cam.position + " " + cam.forward + " " + changed);
 		}
 	}
+
+	public static Texture2D HeightMap() => GameObject.Find( "TheMap_0_0").GetComponent<MeshRenderer>().material.GetTexture( "_HeightTex") as Texture2D;
 
 	public static void SetUp() {
 		new GameObject( "FpsText").AddComponent<GUIText>();

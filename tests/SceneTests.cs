@@ -15,8 +15,6 @@ public class SceneTests {
 		Console.SetOut( console);
 	}
 
-	static Texture2D HeightMap() => GameObject.Find( "TheMap_0_0").GetComponent<MeshRenderer>().material.GetTexture( "_HeightTex") as Texture2D;
-
 	static void Near( Vector3 expected, Vector3 actual) => Assert.Equal( expected.ToString(), actual.ToString());
 
 	[Fact]
@@ -47,7 +45,7 @@ public class SceneTests {
 	public void SceneStartsWithTheMapAndItsHeightMap() {
 		Program.Frame( "");
 		Assert.Equal( Vector3.zero, GameObject.Find( "TheMap_0_0").transform.position);
-		Assert.Equal( ( 128, 128), ( HeightMap().width, HeightMap().height));
+		Assert.Equal( ( 128, 128), ( Program.HeightMap().width, Program.HeightMap().height));
 	}
 
 	[Fact]
@@ -64,7 +62,7 @@ public class SceneTests {
 
 	[Fact]
 	public void FramesStepAtMostTwentyPixelsOneGreyBandUp() {
-		Texture2D map = HeightMap();
+		Texture2D map = Program.HeightMap();
 		bool[] stepped = new bool[4];
 		for ( int frame = 0; frame < 10; frame++) {
 			for ( int i = 0; i < 128 * 128; i++) map.SetPixel( i % 128, i / 128, new Color( i % 4 * 64 / 255f, 0, 0, 1));

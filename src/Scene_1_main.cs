@@ -20,8 +20,8 @@ public class Scene_1_main : MonoBehaviour {
 				GameObject mapGO = GameObject.Find( "TheMap_" + z.ToString() + "_" + x.ToString());
 				// Offset per map copy is 128 tiles times the column or row spacing.
 				mapGO.transform.position = new Vector3( 
-					128.0f * Mathf.Sqrt(3) * z, 
-					0.0f, 128.0f * x * 1.5f);
+					128.0f * Mathf.Sqrt(3) * x, 
+					0.0f, 128.0f * z * 1.5f);
 			}
 		}
 		StartCoroutine(ChangeTextures());

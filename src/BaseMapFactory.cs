@@ -86,7 +86,7 @@ public class BaseMapFactory : MonoBehaviour {
 
 		// shift every second row by x-Axis
 		if ( Mathf.Abs( iZ % 2) == 1) {
-			x += 1.0f * 0.5f * Mathf.Sqrt(3) * HEX_SIDELENGTH;
+			x += 0.5f * SQRT3 * HEX_SIDELENGTH;
 		}
 
 		return new Vector3( x, 0.0f, z);

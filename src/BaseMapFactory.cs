@@ -47,7 +47,7 @@ public class BaseMapFactory : MonoBehaviour {
 				m_vUVs.Add( new Vector2( 0.5f, 0.5f));
 				// Vertex colour carries the grid coordinate scaled to 0..1: x=0 gives 0, x=127
 				// gives 1.
-				m_cVCol.Add( new Color( (float)x / ( (float)MAP_SIZE -1), (float)z / ( (float)MAP_SIZE -1), 0.0f, 0.0f));
+				m_cVCol.Add( new Color( (float)x / ( MAP_SIZE -1), (float)z / ( MAP_SIZE -1), 0.0f, 0.0f));
 			}
 		}
 	}
